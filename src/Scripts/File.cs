@@ -15,7 +15,7 @@ public partial class UVPaint : MonoBehaviour {
 		Dec.Translate(-Dec.forward * 1.0f, Space.World);
 
 		projector.orthographicSize = 0.5f;
-		projector.material = GetProjectorMaterial(true);
+		projector.material = GetMaterial(true);
 		projector.ignoreLayers = 0;
 		newcam.orthographicSize = projector.orthographicSize;
 		newcam.cullingMask = 0;

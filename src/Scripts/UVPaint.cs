@@ -33,16 +33,23 @@ namespace evteRio {
         static float Normalized_Deep_Alpha;
         static bool ColorStarted;
         static bool AlphaStarted;        
+        internal static List<Texture> UTC = new List<Texture>();
+        static System.Func<float, float, float> SlotHolder109 = Random.Range;
+        static System.Func<float> SlotHolder012 = () => Time.time;
+        static System.Action SlotHolder075 = Init;
+        const int LasLayer_static = 32;
+        const int Render_LAyer = 1;
+        const int MagiPixel_Render_Layer = 8;
 		#pragma warning disable
         [System.Obsolete ("This Constructor has been deprecated. Use UVPaint.Create (GameObject TargetGameObject,Vector3 SpotPosition,Quaternion SpotRotation,Texture2D Decal, UVPaint Options[] ", true)]
         public static void Brush (GameObject TargetGameObject, Vector3 SpotPosition, Quaternion SpotRotation, Texture2D Decal,float Size, Color DecalColor) {
-			CheckInstance();
+			Detect();
 			Init();
             Dec.gameObject.SetActive(true);
             Dec.position = SpotPosition;
             Dec.rotation = SpotRotation;
 			projector.orthographicSize = 4*Size;
-			projector.material = CreateProjectorMaterial(false);
+			projector.material = GetMaterial(false);
             projector.material.color = DecalColor;
             projector.ignoreLayers = ~(700);
             newcam.aspect = projector.aspectRatio;

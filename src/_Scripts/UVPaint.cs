@@ -3,11 +3,8 @@ using System;
 
 namespace evteRio
 {
-    public class UVPaint : MonoBehaviour
+    public partial class UVPaint : MonoBehaviour
     {
-        static string Shader_Property_Name;
-        static bool Edit_As_SharedMaterial;
-
         /// <summary>
         /// Saves the current state of paintable UV in the target object for later restoration (via FullRestore).
         /// </summary>

@@ -18,7 +18,7 @@ namespace evteRio
             float sc = 0.1f * Size;
 
             projector.orthographicSize = sc;
-            projector.material = GetProjectorMaterial(TwoSides);
+            projector.material = GetMaterial(TwoSides);
             projector.material.color = DecalColor;
             newcam.orthographicSize = projector.orthographicSize;
 

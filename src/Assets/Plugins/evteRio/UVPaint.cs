@@ -31,7 +31,7 @@ namespace evteRio
 
             float Size = 10f * Decal_Size;
             projector.GetComponent<Projector>().orthographicSize = Size;
-            projector.material = new Material(is_TwoSided);
+            projector.material = GetMaterial(is_TwoSided);
 
             if (projector.material.HasProperty("QUEUE"))
                 projector.material.SetFloat("QUEUE", Normalized_Deep_Alpha);

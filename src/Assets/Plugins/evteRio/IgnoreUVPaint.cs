@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace evteRio
+{
+    public class IgnoreUVPaint : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace evteRio
+{
+    public static class MOD
+    {
+        public const string id = "UVPaint_Texture";
+    }
+}
