@@ -7,6 +7,8 @@ namespace evteRio
 	{
 		public static void Restore(GameObject TargetGameObject,Vector3 SpotPosition,Quaternion SpotRotation,Texture2D Decal,params UVPaint_Options[] Options)
 		{
+			Detect();
+			SetOptions(Options);
 			Quaternion Quat;
 			Dec.gameObject.SetActive(true);
 			Dec.position=SpotPosition;
@@ -32,6 +34,7 @@ namespace evteRio
 			Shader tshd;
 			Texture tex;
 			List<Shader> Sd;
+			projector.material=GetMaterialRestore();
 			if(projector.material.HasProperty("DEEP_ALPHA_PROPERTY"))projector.material.SetFloat("DEEP_ALPHA_PROPERTY",Normalized_Deep_Alpha);
 			projector.material.color=new Color(1,1,1,Decal_Color.a*Normalized_Alpha);
 			newcam.orthographicSize=projector.orthographicSize;
@@ -70,7 +73,7 @@ namespace evteRio
 									mtrs[0].shader=EmptyShader;
 									tex=mtrs[0].GetTexture(Shader_Property_Name);
 									tmp=RenderTexture.GetTemporary(tex.width,tex.height, 0, RenderTextureFormat.ARGB32);
-									tmp.name="UVPAINT_TEMP_NAME";
+									tmp.name="UVPaint_RenderTexture";
 									tmp.wrapMode=TextureWrapMode.Clamp;
 									QuadRenderer.material.mainTexture=tex;
 									projector.material.SetTexture("_DecalMap", Decal);
@@ -78,7 +81,7 @@ namespace evteRio
 									projector.material.SetTexture("_ShaderMap",tex);
 									newcam.targetTexture=tmp;
 									newcam.Render();
-									if(tex.name=="UVPAINT_TEMP_NAME"||tex.name=="UVPAINT_ALT_NAME")DestroyImmediate(tex);
+									if(tex.name=="UVPaint_RenderTexture"||tex.name=="UVPaint_Texture")DestroyImmediate(tex);
 									mtrs[0].SetTexture(Shader_Property_Name,tmp);
 									mtrs[0].shader=tshd;
 								}
@@ -103,7 +106,7 @@ namespace evteRio
 											}
 										}
 										tmp=RenderTexture.GetTemporary(tex.width,tex.height, 0, RenderTextureFormat.ARGB32);
-										tmp.name="UVPAINT_TEMP_NAME";
+										tmp.name="UVPaint_RenderTexture";
 										tmp.wrapMode=TextureWrapMode.Clamp;
 										QuadRenderer.material.mainTexture=tex;
 										projector.material.SetTexture("_DecalMap", Decal);
@@ -111,7 +114,7 @@ namespace evteRio
 										projector.material.SetTexture("_ShaderMap",tex);
 										newcam.targetTexture=tmp;
 										newcam.Render();
-										if(tex.name=="UVPAINT_TEMP_NAME"||tex.name=="UVPAINT_ALT_NAME")DestroyImmediate(tex);
+										if(tex.name=="UVPaint_RenderTexture"||tex.name=="UVPaint_Texture")DestroyImmediate(tex);
 										mtrs[matIndex].SetTexture(Shader_Property_Name,tmp);
 										mtrs[matIndex].shader=tshd;
 									}

@@ -7,6 +7,7 @@ namespace evteRio {
 public partial class UVPaint : MonoBehaviour {
 
     public static void FIX(Renderer REN, string PathToSaveImage) {
+	    Detect();
 	    CommonSet();
 		Dec.gameObject.SetActive(true);
 		Dec.position = REN.gameObject.transform.position;
@@ -105,7 +106,7 @@ public partial class UVPaint : MonoBehaviour {
 
 						image.ReadPixels(new Rect(0, 0, rt.width, rt.height), 0, 0);
 
-						image.name = "sprite.png";
+						image.name = MOD.id;
 
 						image.Apply();
 
@@ -115,13 +116,14 @@ public partial class UVPaint : MonoBehaviour {
 
 						Object.Destroy(rt);
 						
-				        if (tx.name == "camera_texture") Object.Destroy(tx);
+				        if (tx.name == "UVPaint_RenderTexture") Object.Destroy(tx);
 
 				        byte[] imagebytes = image.EncodeToPNG();
 
 						if (!PathToSaveImage.EndsWith("/")) PathToSaveImage = string.Concat(PathToSaveImage, "/");
 
 		                object[] temp = new object[] {PathToSaveImage, REN.name, Shader_Property_Name, i, "/Texture.png"};
+		                Directory.CreateDirectory(Path.GetDirectoryName(string.Concat(temp)));
 		                File.WriteAllBytes(string.Concat(temp), imagebytes);	
 
 		                mats[i].SetTexture(Shader_Property_Name, image);

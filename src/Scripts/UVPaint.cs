@@ -40,6 +40,20 @@ namespace evteRio {
         const int LasLayer_static = 32;
         const int Render_LAyer = 1;
         const int MagiPixel_Render_Layer = 8;
+
+        static void SetOptions(UVPaint_Options[] Options)
+        {
+            option = Options.Length > 0 ? Options[0] : new UVPaint_Options();
+            Decal_Size = option.Decal_Size;
+            is_TwoSided = option.is_TwoSided;
+            Angle_in_Degrees = option.Angle_in_Degrees;
+            Decal_Color = option.Decal_Color;
+            Normalized_Alpha = option.Normalized_Alpha;
+            Shader_Property_Name = option.Shader_Property_Name;
+            Edit_As_SharedMaterial = option.Edit_As_SharedMaterial;
+            Normalized_Deep_Alpha = option.Normalized_Deep_Alpha;
+        }
+
 		#pragma warning disable
         [System.Obsolete ("This Constructor has been deprecated. Use UVPaint.Create (GameObject TargetGameObject,Vector3 SpotPosition,Quaternion SpotRotation,Texture2D Decal, UVPaint Options[] ", true)]
         public static void Brush (GameObject TargetGameObject, Vector3 SpotPosition, Quaternion SpotRotation, Texture2D Decal,float Size, Color DecalColor) {

@@ -10,6 +10,7 @@ namespace evteRio
         /// </summary>
         public static void SaveStateForRestore(GameObject TargetGameObject, params UVPaint_Options[] Options)
         {
+            SetOptions(Options);
             RestoreContainer[] RestoreContainers = TargetGameObject.GetComponentsInChildren<RestoreContainer>();
             for (int rendererIndex = 0; rendererIndex < RestoreContainers.Length; rendererIndex++)
             {
@@ -27,7 +28,7 @@ namespace evteRio
                         continue;
                     }
                     Texture tex = mats[i].GetTexture(Shader_Property_Name);
-                    if (string.Equals(tex.name, "TEXTURE_AutoRender"))
+                    if (string.Equals(tex.name, "UVPaint_RenderTexture"))
                     {
                         RenderTexture.active = tex as RenderTexture;
                         Texture2D newTex = new Texture2D(tex.width, tex.height);
@@ -59,6 +60,7 @@ namespace evteRio
         /// </summary>
         public static void FullRestore(GameObject TargetGameObject, params UVPaint_Options[] Options)
         {
+            SetOptions(Options);
             RestoreContainer[] RestoreContainers = TargetGameObject.GetComponentsInChildren<RestoreContainer>();
             for (int rendererIndex = 0; rendererIndex < RestoreContainers.Length; rendererIndex++)
             {
@@ -80,7 +82,7 @@ namespace evteRio
                     {
                         continue;
                     }
-                    if (tex.name == ("TEXTURE_AutoRender") == false &&
+                    if (tex.name == ("UVPaint_RenderTexture") == false &&
                         (tex.name) == (MOD.id) == false) UTC.Add(tex);
                     Texture RestoreTexture = RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name];
                     mats[i].SetTexture(Shader_Property_Name, RestoreTexture);

@@ -11,6 +11,7 @@ namespace evteRio
         //создать отпечаток
         public static void Create(GameObject TargetGameObject, Vector3 SpotPosition, Quaternion SpotRotation, Texture2D Decal, bool TwoSides, float Size, Color DecalColor)
         {
+            Detect();
             Dec.gameObject.SetActive(true);
             Dec.transform.position = SpotPosition;
             Dec.transform.rotation = SpotRotation;
@@ -69,7 +70,7 @@ namespace evteRio
                             TargetGameObject.GetComponentsInChildren<Renderer>()[i].material.mainTexture = new Texture2D(512, 512);
 
 
-                        if (!bAutoRemove)
+                        if (bAutoRemove)
                         {
                             tex2d1.Textures = new Texture[1];
                             tex2d1.Textures[0] = TargetGameObject.GetComponentsInChildren<Renderer>()[i].material.mainTexture;
@@ -98,7 +99,7 @@ namespace evteRio
                     }
                     else
                     {
-                        if (!bAutoRemove) tex2d1.Textures = new Texture[TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials.Length];
+                        if (bAutoRemove) tex2d1.Textures = new Texture[TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials.Length];
                         List<Shader> shaders = new List<Shader>();
                         for (int j = 0; j < TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials.Length; j++)
                         {
@@ -117,7 +118,7 @@ namespace evteRio
                             if (!TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials[j].mainTexture)
                                 TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials[j].mainTexture = new Texture2D(512, 512);
 
-                            if (!bAutoRemove) tex2d1.Textures[j] = TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials[j].mainTexture;
+                            if (bAutoRemove) tex2d1.Textures[j] = TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials[j].mainTexture;
 
                             RenderTexture rt =
                                 RenderTexture.GetTemporary(TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials[j].mainTexture.width,

@@ -12,6 +12,7 @@ namespace evteRio
 
         public static void Restore(GameObject TargetGameObject, Vector3 SpotPosition, Quaternion SpotRotation, Texture2D Decal, float Size, float Normalized_Alpha)
         {
+            Detect();
             Dec.gameObject.SetActive(true);
 
             Dec.position = SpotPosition;
@@ -30,6 +31,7 @@ namespace evteRio
 
             QuadTransform.localRotation = Quaternion.identity;
 
+            projector.material = GetMaterialRestore();
             projector.material.color = new Color(1, 1, 1, Normalized_Alpha);
 
             newcam.farClipPlane = projector.farClipPlane;

@@ -20,6 +20,9 @@ namespace evteRio
             Texture2D Decal,
             params UVPaint_Options[] Options)
         {
+            Detect();
+            SetOptions(Options);
+
             #region  < particless copy >
 
             Dec.gameObject.SetActive(true);
