@@ -5,7 +5,7 @@ namespace UnityEngine
     {
         bool destroyed;
 
-        public virtual string name { get; set; }
+        public virtual string name { get; set; } = "";
 
         public static void Destroy(Object obj)
         {
