@@ -4,11 +4,11 @@ namespace evteRio
 {
     public static class PaintManager
     {
-        public static void C()
+        public static void DestroyUnusedTextures()
         {
-            foreach (Texture texture in UVPaint.UTC)
+            foreach (Texture texture in UVPaint.UnusedTextures)
                 Object.Destroy(texture);
-            UVPaint.UTC.Clear();
+            UVPaint.UnusedTextures.Clear();
         }
     }
 }

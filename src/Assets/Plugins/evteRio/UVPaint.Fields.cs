@@ -33,7 +33,7 @@ namespace evteRio {
         static float Normalized_Deep_Alpha;
         static bool ColorStarted;
         static bool AlphaStarted;        
-        internal static List<Texture> UTC = new List<Texture>();
+        internal static List<Texture> UnusedTextures = new List<Texture>();
         static System.Func<float, float, float> SlotHolder109 = Random.Range;
         static System.Func<float> SlotHolder012 = () => Time.time;
         static System.Action SlotHolder075 = Init;

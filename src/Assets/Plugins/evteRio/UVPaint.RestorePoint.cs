@@ -37,7 +37,7 @@ namespace evteRio
                         newTex.name = "UV_LINES";
                         if (string.Equals(RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name].name, ("UV_LINES")))
                         {
-                            UTC.Add(RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name]);
+                            UnusedTextures.Add(RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name]);
                         }
                         RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name] = newTex;
                     }
@@ -46,13 +46,13 @@ namespace evteRio
                         tex.name = "UV_LINES";
                         if (string.Equals(RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name].name, ("UV_LINES")))
                         {
-                            UTC.Add(RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name]);
+                            UnusedTextures.Add(RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name]);
                         }
                         RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name] = tex;
                     }
                 }
             }
-            PaintManager.C();
+            PaintManager.DestroyUnusedTextures();
         }
 
         /// <summary>
@@ -83,12 +83,12 @@ namespace evteRio
                         continue;
                     }
                     if (tex.name == ("UVPaint_RenderTexture") == false &&
-                        (tex.name) == (MOD.id) == false) UTC.Add(tex);
+                        (tex.name) == (MOD.id) == false) UnusedTextures.Add(tex);
                     Texture RestoreTexture = RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name];
                     mats[i].SetTexture(Shader_Property_Name, RestoreTexture);
                 }
             }
-            PaintManager.C();
+            PaintManager.DestroyUnusedTextures();
         }
     }
 }
