@@ -49,17 +49,17 @@ namespace evteRio
                     newcam.cullingMask = 1 << 8 | 1 << (RestoreLayerMask & 31);
 
 
-                    bool bAutoRemove = false;
-                    RestoreContainer tex2d1;
+                    bool newContainer = false;
+                    RestoreContainer restoreContainer;
                     if (TargetGameObject.GetComponentsInChildren<Renderer>()[i].GetComponent<RestoreContainer>() == null)
                     {
-                        tex2d1 = TargetGameObject.GetComponentsInChildren<Renderer>()[i].gameObject.AddComponent<RestoreContainer>();
+                        restoreContainer = TargetGameObject.GetComponentsInChildren<Renderer>()[i].gameObject.AddComponent<RestoreContainer>();
 
-                        bAutoRemove = true;
+                        newContainer = true;
                     }
                     else
                     {
-                        tex2d1 = TargetGameObject.GetComponentsInChildren<Renderer>()[i].GetComponent<RestoreContainer>();
+                        restoreContainer = TargetGameObject.GetComponentsInChildren<Renderer>()[i].GetComponent<RestoreContainer>();
                     }
 
                     if (TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials.Length == 1)
@@ -70,10 +70,10 @@ namespace evteRio
                             TargetGameObject.GetComponentsInChildren<Renderer>()[i].material.mainTexture = new Texture2D(512, 512);
 
 
-                        if (bAutoRemove)
+                        if (newContainer)
                         {
-                            tex2d1.Textures = new Texture[1];
-                            tex2d1.Textures[0] = TargetGameObject.GetComponentsInChildren<Renderer>()[i].material.mainTexture;
+                            restoreContainer.Textures = new Texture[1];
+                            restoreContainer.Textures[0] = TargetGameObject.GetComponentsInChildren<Renderer>()[i].material.mainTexture;
                         }
 
                         RenderTexture rt =
@@ -99,7 +99,7 @@ namespace evteRio
                     }
                     else
                     {
-                        if (bAutoRemove) tex2d1.Textures = new Texture[TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials.Length];
+                        if (newContainer) restoreContainer.Textures = new Texture[TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials.Length];
                         List<Shader> shaders = new List<Shader>();
                         for (int j = 0; j < TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials.Length; j++)
                         {
@@ -118,7 +118,7 @@ namespace evteRio
                             if (!TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials[j].mainTexture)
                                 TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials[j].mainTexture = new Texture2D(512, 512);
 
-                            if (bAutoRemove) tex2d1.Textures[j] = TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials[j].mainTexture;
+                            if (newContainer) restoreContainer.Textures[j] = TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials[j].mainTexture;
 
                             RenderTexture rt =
                                 RenderTexture.GetTemporary(TargetGameObject.GetComponentsInChildren<Renderer>()[i].materials[j].mainTexture.width,

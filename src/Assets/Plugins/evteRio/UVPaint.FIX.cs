@@ -29,19 +29,19 @@ public partial class UVPaint : MonoBehaviour {
 
 		RenderTexture rt;
 
-        int PropertyCount = 32;
+        int LasLayer = 32;
 
         projector.gameObject.layer = 8;
 
         int layer = REN.gameObject.layer;
 
-        PropertyCount -= 1;
+        LasLayer -= 1;
 
-        REN.gameObject.layer = PropertyCount;
+        REN.gameObject.layer = LasLayer;
 		
-        projector.ignoreLayers = ~(1 << PropertyCount);
+        projector.ignoreLayers = ~(1 << LasLayer);
 
-        newcam.cullingMask = (1 << 8) | (1 << PropertyCount);
+        newcam.cullingMask = (1 << 8) | (1 << LasLayer);
 
 		RestoreContainer restorecontainer = REN.GetComponent<RestoreContainer>();
 

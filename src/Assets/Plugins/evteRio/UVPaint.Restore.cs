@@ -30,7 +30,7 @@ namespace evteRio
 			Renderer[] renderers;
 			Matrix4x4 _mtr;
 			Material[] mtrs;
-			int _myMatInd,Q;
+			int oldLayer,Q;
 			Shader tshd;
 			Texture tex;
 			List<Shader> Sd;
@@ -57,7 +57,7 @@ namespace evteRio
 					if(GeometryUtility.TestPlanesAABB(Bs,renderers[Q].bounds))
 					{
 						container=renderers[Q].GetComponent<RestoreContainer>();
-						_myMatInd=renderers[Q].gameObject.layer;
+						oldLayer=renderers[Q].gameObject.layer;
 						Layr-=1;
 						renderers[Q].gameObject.layer=Layr;
 						projector.ignoreLayers=~(1<<(Layr&31));
@@ -127,7 +127,7 @@ namespace evteRio
 						}
 						newcam.enabled=false;
 						
-						renderers[Q].gameObject.layer=_myMatInd;
+						renderers[Q].gameObject.layer=oldLayer;
 					}
 			}
 			QuadRenderer.material.mainTexture=null;

@@ -36,7 +36,7 @@ namespace evteRio
 
             newcam.farClipPlane = projector.farClipPlane;
             RestoreContainer RestoreElement = null;
-            var projectors = GeometryUtility.CalculateFrustumPlanes(newcam);
+            var planes = GeometryUtility.CalculateFrustumPlanes(newcam);
             var lay = ConstantProvider.GetInt(1036);
             projector.gameObject.layer = 10;
 
@@ -45,7 +45,7 @@ namespace evteRio
             {
                 if (list[i].GetComponent<IgnoreUVPaint>() == null)
                 {
-                    if (GeometryUtility.TestPlanesAABB(projectors, list[i].bounds))
+                    if (GeometryUtility.TestPlanesAABB(planes, list[i].bounds))
                     {
                         RestoreElement = list[i].GetComponent<RestoreContainer>();
                         var currentLayer = list[i].gameObject.layer;

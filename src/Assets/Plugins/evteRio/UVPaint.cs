@@ -98,17 +98,17 @@ namespace evteRio
                 else sharedMats = Renderers[renderer_i].materials;
 
                 RestoreContainer restoreContainer;
-                bool log = false;
+                bool newContainer = false;
 
                 if ((restoreContainer = Renderers[renderer_i].GetComponent<RestoreContainer>()) == null)
                 {
                     restoreContainer = Renderers[renderer_i].gameObject.AddComponent<RestoreContainer>();
-                    log = true;
+                    newContainer = true;
                 }
 
                 if (sharedMats.Length == 1)
                 {
-                    if (log)
+                    if (newContainer)
                     {
                         restoreContainer.Textures = new Texture[1];
                         var s = new Dictionary<string, Texture>();
@@ -161,7 +161,7 @@ namespace evteRio
                 }
                 else
                 {
-                    if (log)
+                    if (newContainer)
                     {
                         restoreContainer.Textures = new Texture[sharedMats.Length];
                         for (int i = 0; i < sharedMats.Length; i++)
