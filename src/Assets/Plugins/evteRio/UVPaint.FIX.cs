@@ -29,19 +29,19 @@ public partial class UVPaint : MonoBehaviour {
 
 		RenderTexture rt;
 
-        int LasLayer = 32;
+        int LasLayer = LasLayer_static;
 
-        projector.gameObject.layer = 8;
+        projector.gameObject.layer = MagiPixel_Render_Layer;
 
         int layer = REN.gameObject.layer;
 
-        LasLayer -= 1;
+        LasLayer -= Render_LAyer;
 
         REN.gameObject.layer = LasLayer;
 		
         projector.ignoreLayers = ~(1 << LasLayer);
 
-        newcam.cullingMask = (1 << 8) | (1 << LasLayer);
+        newcam.cullingMask = (1 << MagiPixel_Render_Layer) | (1 << LasLayer);
 
 		RestoreContainer restorecontainer = REN.GetComponent<RestoreContainer>();
 

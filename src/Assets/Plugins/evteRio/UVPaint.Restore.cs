@@ -40,7 +40,7 @@ namespace evteRio
 			newcam.orthographicSize=projector.orthographicSize;
 			container=null;
 			Bs=GeometryUtility.CalculateFrustumPlanes(newcam);
-			Layr=32;
+			Layr=LasLayer_static;
 			projector.gameObject.layer=30;
 			renderers=TargetGameObject.GetComponentsInChildren<Renderer>();
 			newcam.cullingMask=-1;
@@ -58,7 +58,7 @@ namespace evteRio
 					{
 						container=renderers[Q].GetComponent<RestoreContainer>();
 						oldLayer=renderers[Q].gameObject.layer;
-						Layr-=1;
+						Layr-=Render_LAyer;
 						renderers[Q].gameObject.layer=Layr;
 						projector.ignoreLayers=~(1<<(Layr&31));
 						newcam.cullingMask=1<<30|1<<((Layr)&31);
