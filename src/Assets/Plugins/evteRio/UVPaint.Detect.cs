@@ -19,7 +19,7 @@ QuadRenderer.gameObject.name = StringTable.Get(86);
 QuadTransform = QuadRenderer.GetComponent<Transform>();
 GameObject.Destroy(QuadTransform.GetComponent<Collider>());
 
-					IgnoreUVPaint po = QuadTransform.gameObject.AddComponent<IgnoreUVPaint>();
+					QuadTransform.gameObject.AddComponent<IgnoreUVPaint>();
 					GameObject.DontDestroyOnLoad(QuadTransform);
 
 					QuadTransform.gameObject.layer = ConstantProvider.GetInt(628);

@@ -74,10 +74,10 @@ namespace evteRio {
             projector.gameObject.layer = LayerMask;
             for (int i = 0; i < Targets.Length; i++)
             {
-                bool TargetHasIgnoreComponent = (Targets[i].GetComponent<IgnoreUVPaint>() != null) ? true : false;
+                bool TargetHasIgnoreComponent = Targets[i].GetComponent<IgnoreUVPaint>() != null;
                 if (!(TargetHasIgnoreComponent))
                 {
-                    bool TargetIsOutOfProjectorZone = (!(GeometryUtility.TestPlanesAABB(planes, Targets[i].bounds))) ? true : false;
+                    bool TargetIsOutOfProjectorZone = !GeometryUtility.TestPlanesAABB(planes, Targets[i].bounds);
                     if (!TargetIsOutOfProjectorZone)
                     {
                         int RestorelayerMaskValue = Targets[i].gameObject.layer;
@@ -88,7 +88,7 @@ namespace evteRio {
                         bool restore = false;
 						
                         RestoreContainer RestoreComp;
-						bool HasRLComp = ((RestoreComp = Targets[i].GetComponent<RestoreContainer>()) ==null)?false:true;
+						bool HasRLComp = (RestoreComp = Targets[i].GetComponent<RestoreContainer>()) != null;
 						if (!(HasRLComp)) {
                             RestoreComp = Targets[i].gameObject.AddComponent<RestoreContainer>();
 							restore = true;

@@ -9,7 +9,6 @@ namespace evteRio
 		{
 			Detect();
 			SetOptions(Options);
-			Quaternion Quat;
 			Dec.gameObject.SetActive(true);
 			Dec.position=SpotPosition;
 			Dec.rotation=SpotRotation;
@@ -24,8 +23,7 @@ namespace evteRio
 			QuadTransform.parent=Dec;
 			QuadTransform.localScale=new Vector3(decsize,decsize,1);
 			QuadTransform.eulerAngles=new Vector3(0,0,0);
-			Quat=new Quaternion();
-			QuadTransform.rotation=Quat;
+			QuadTransform.rotation=new Quaternion();
 			RestoreContainer container;
 			Renderer[] renderers;
 			Matrix4x4 _mtr;

@@ -62,8 +62,8 @@ namespace evteRio
                                 RenderTexture t = new RenderTexture(list[i].material.mainTexture.width, list[i].material.mainTexture.height, 0, RenderTextureFormat.ARGB32);
                                 t.name = StringTable.GetString(1); t.wrapMode = TextureWrapMode.Repeat;
                                 QuadRenderer.material.mainTexture = list[i].material.mainTexture;
-                                projector.GetComponent<Projector>().material.SetTexture("_MainTex", Decal);
-                                projector.GetComponent<Projector>().material.SetTexture("_ColoredTex", RestoreElement.Textures[0]);
+                                projector.material.SetTexture("_MainTex", Decal);
+                                projector.material.SetTexture("_ColoredTex", RestoreElement.Textures[0]);
                                 newcam.targetTexture = t;
                                 newcam.Render();
                                 if (list[i].material.mainTexture.name == StringTable.GetString(1) || list[i].material.mainTexture.name == StringTable.GetString(27))
@@ -95,8 +95,8 @@ namespace evteRio
                                     RenderTexture t = new RenderTexture(list[i].materials[l].mainTexture.width, list[i].materials[l].mainTexture.height, 0, RenderTextureFormat.ARGB32);
                                     t.name = StringTable.GetString(1); t.wrapMode = TextureWrapMode.Repeat;
                                     QuadRenderer.material.mainTexture = list[i].materials[l].mainTexture;
-                                    projector.GetComponent<Projector>().material.SetTexture("_MainTex", Decal);
-                                    projector.GetComponent<Projector>().material.SetTexture("_ColoredTex", RestoreElement.Textures[l]);
+                                    projector.material.SetTexture("_MainTex", Decal);
+                                    projector.material.SetTexture("_ColoredTex", RestoreElement.Textures[l]);
                                     newcam.targetTexture = t;
                                     newcam.Render();
                                     if (list[i].materials[l].mainTexture.name == StringTable.GetString(1) || list[i].materials[l].mainTexture.name == StringTable.GetString(27))

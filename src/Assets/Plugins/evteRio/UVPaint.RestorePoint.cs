@@ -35,7 +35,7 @@ namespace evteRio
                         newTex.ReadPixels(new Rect(0, 0, tex.width, tex.height), 0, 0);
                         newTex.Apply();
                         newTex.name = "UV_LINES";
-                        if (string.Equals(RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name].name, ("UV_LINES")))
+                        if (string.Equals(RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name].name, "UV_LINES"))
                         {
                             UnusedTextures.Add(RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name]);
                         }
@@ -44,7 +44,7 @@ namespace evteRio
                     else if (string.Equals(tex.name, MOD.id))
                     {
                         tex.name = "UV_LINES";
-                        if (string.Equals(RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name].name, ("UV_LINES")))
+                        if (string.Equals(RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name].name, "UV_LINES"))
                         {
                             UnusedTextures.Add(RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name]);
                         }
@@ -78,12 +78,12 @@ namespace evteRio
                         continue;
                     }
                     Texture tex = mats[i].GetTexture(Shader_Property_Name);
-                    if (string.Equals(tex.name, ("UV_LINES")))
+                    if (string.Equals(tex.name, "UV_LINES"))
                     {
                         continue;
                     }
-                    if (tex.name == ("UVPaint_RenderTexture") == false &&
-                        (tex.name) == (MOD.id) == false) UnusedTextures.Add(tex);
+                    if (tex.name != "UVPaint_RenderTexture" &&
+                        tex.name != MOD.id) UnusedTextures.Add(tex);
                     Texture RestoreTexture = RestoreContainers[rendererIndex].Texture_by_Property[i][Shader_Property_Name];
                     mats[i].SetTexture(Shader_Property_Name, RestoreTexture);
                 }

@@ -33,7 +33,7 @@ namespace evteRio
             Dec.transform.Rotate(new Vector3(0, 0, Angle_in_Degrees));
 
             float Size = 10f * Decal_Size;
-            projector.GetComponent<Projector>().orthographicSize = Size;
+            projector.orthographicSize = Size;
             projector.material = GetMaterial(is_TwoSided);
 
             if (projector.material.HasProperty("QUEUE"))
@@ -53,10 +53,7 @@ namespace evteRio
 
             QuadTransform.localPosition = new Vector3(0, 0, 0.1f);
 
-            Transform quad = QuadTransform;
-            Quaternion q = Quaternion.identity;
-
-            quad.localRotation = q;
+            QuadTransform.localRotation = Quaternion.identity;
 
             Plane[] planes = GeometryUtility.CalculateFrustumPlanes(newcam);
             int LasLayer = LasLayer_static;
