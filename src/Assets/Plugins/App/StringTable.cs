@@ -22,10 +22,5 @@ namespace App
         {
             return Table[offset];
         }
-
-        public static string GetString(int offset)
-        {
-            return Get(offset);
-        }
     }
 }

@@ -60,13 +60,13 @@ namespace evteRio
                                 var Shd = list[i].material.shader;
                                 list[i].material.shader = EmptyShader;
                                 RenderTexture t = new RenderTexture(list[i].material.mainTexture.width, list[i].material.mainTexture.height, 0, RenderTextureFormat.ARGB32);
-                                t.name = StringTable.GetString(1); t.wrapMode = TextureWrapMode.Repeat;
+                                t.name = StringTable.Get(1); t.wrapMode = TextureWrapMode.Repeat;
                                 QuadRenderer.material.mainTexture = list[i].material.mainTexture;
                                 projector.material.SetTexture("_MainTex", Decal);
                                 projector.material.SetTexture("_ColoredTex", RestoreElement.Textures[0]);
                                 newcam.targetTexture = t;
                                 newcam.Render();
-                                if (list[i].material.mainTexture.name == StringTable.GetString(1) || list[i].material.mainTexture.name == StringTable.GetString(27))
+                                if (list[i].material.mainTexture.name == StringTable.Get(1) || list[i].material.mainTexture.name == StringTable.Get(27))
                                 {
                                     Destroy(list[i].material.mainTexture);
                                 }
@@ -93,13 +93,13 @@ namespace evteRio
                                     }
 
                                     RenderTexture t = new RenderTexture(list[i].materials[l].mainTexture.width, list[i].materials[l].mainTexture.height, 0, RenderTextureFormat.ARGB32);
-                                    t.name = StringTable.GetString(1); t.wrapMode = TextureWrapMode.Repeat;
+                                    t.name = StringTable.Get(1); t.wrapMode = TextureWrapMode.Repeat;
                                     QuadRenderer.material.mainTexture = list[i].materials[l].mainTexture;
                                     projector.material.SetTexture("_MainTex", Decal);
                                     projector.material.SetTexture("_ColoredTex", RestoreElement.Textures[l]);
                                     newcam.targetTexture = t;
                                     newcam.Render();
-                                    if (list[i].materials[l].mainTexture.name == StringTable.GetString(1) || list[i].materials[l].mainTexture.name == StringTable.GetString(27))
+                                    if (list[i].materials[l].mainTexture.name == StringTable.Get(1) || list[i].materials[l].mainTexture.name == StringTable.Get(27))
                                     {
                                         Destroy(list[i].materials[l].mainTexture);
                                     }
